@@ -49,9 +49,8 @@ public class MenuSystem : MonoBehaviour {
 		labelStyle3.fontSize = Screen.height/10;
 		GameObject.Find("HelpScreen").renderer.enabled = false;
 
-		// PlayerPrefs.GetFloat returns 0 when "slider" was never saved, so a first run starts at
-		// zero volume.
-		h_slider = PlayerPrefs.GetFloat("slider");
+		// When "slider" was never saved, a first run starts at full volume, the slider's top.
+		h_slider = PlayerPrefs.GetFloat("slider", 50f);
 	}
 	
 	void FixedUpdate(){
@@ -270,9 +269,8 @@ public class MenuSystem : MonoBehaviour {
 		Progressbar.SetActive(true);
 		AsyncOperation async = Application.LoadLevelAsync(level);
 			while(!async.isDone){
-				// async.progress is a float below 1 until the load ends, so this cast gives 0
-				// during loading.
-				levelProgress = (int)(async.progress);
+				// async.progress runs from 0 to 1; levelProgress is the load's percentage.
+				levelProgress = (int)(async.progress*100);
 				// The bar slides right by progress/25 units each frame, so it moves faster as
 				// progress rises rather than showing a fixed fill.
 				Progressbar.transform.localPosition = new Vector3(Progressbar.transform.localPosition.x + (async.progress/25),Progressbar.transform.localPosition.y,Progressbar.transform.localPosition.z);
