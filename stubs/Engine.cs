@@ -20,7 +20,7 @@ namespace UnityEngine
 	{
 		public const float FrameTime = 0.02f;
 		static readonly List<(string Name, Action Build)> scenes = new List<(string, Action)>();
-		static List<(MonoBehaviour Owner, IEnumerator Routine)> coroutines = new List<(MonoBehaviour, IEnumerator)>();
+		static readonly List<(MonoBehaviour Owner, IEnumerator Routine)> coroutines = new List<(MonoBehaviour, IEnumerator)>();
 		static List<(MonoBehaviour Owner, IEnumerator Routine)> newCoroutines = new List<(MonoBehaviour, IEnumerator)>();
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
@@ -57,8 +57,6 @@ namespace UnityEngine
 				throw new ArgumentException("no scene " + scene + " in the build");
 			foreach (GameObject go in objects.ToArray())
 				Remove(go);
-			coroutines.Clear();
-			loads.Clear();
 			nextLevel = null;
 			nextClick = null;
 			nextTouches = new Touch[0];
@@ -103,11 +101,13 @@ namespace UnityEngine
 				newCoroutines.Add((owner, routine));
 		}
 
+		static MonoBehaviour[] Behaviours() => objects.SelectMany(go => go.components.OfType<MonoBehaviour>()).ToArray();
+
 		static bool Runs(MonoBehaviour b) => !b.destroyed && b.enabled && b.gameObject.activeSelf;
 
 		static void Each(string message)
 		{
-			foreach (MonoBehaviour b in objects.ToArray().SelectMany(go => go.components.OfType<MonoBehaviour>().ToArray()))
+			foreach (MonoBehaviour b in Behaviours())
 				if (Runs(b) && b.started)
 				{
 					if (message == "OnGUI")
@@ -129,7 +129,9 @@ namespace UnityEngine
 			nextClick = null;
 			nextTouches = new Touch[0];
 			nextKey = null;
-			foreach (MonoBehaviour b in objects.ToArray().SelectMany(go => go.components.OfType<MonoBehaviour>().ToArray()))
+			coroutines.AddRange(newCoroutines);
+			newCoroutines = new List<(MonoBehaviour, IEnumerator)>();
+			foreach (MonoBehaviour b in Behaviours())
 				if (!b.started && Runs(b))
 				{
 					b.started = true;
@@ -138,8 +140,6 @@ namespace UnityEngine
 			if (Time.timeScale > 0)
 				Each("FixedUpdate");
 			Each("Update");
-			coroutines.AddRange(newCoroutines);
-			newCoroutines = new List<(MonoBehaviour, IEnumerator)>();
 			coroutines.RemoveAll(c => c.Owner.destroyed || !c.Owner.gameObject.activeSelf || !c.Routine.MoveNext());
 			drawn = new List<DrawnControl>();
 			Each("OnGUI");
