@@ -88,9 +88,7 @@ namespace UnityEngine
 		{
 			if (!objects.Remove(go))
 				return;
-			foreach (Behaviour b in go.components.OfType<Behaviour>())
-				if (b.enabled && go.activeSelf)
-					b.Call("OnDisable");
+			go.SetActive(false);
 			go.destroyed = true;
 			go.components.ForEach(c => c.destroyed = true);
 		}

@@ -20,8 +20,8 @@ namespace UnityEngine
 				Engine.Remove(go);
 			else if (obj is Component c && c.gameObject.components.Remove(c))
 			{
-				if (c is Behaviour b && b.enabled && c.gameObject.activeSelf)
-					b.Call("OnDisable");
+				if (c is Behaviour b)
+					b.enabled = false;
 				c.destroyed = true;
 			}
 		}
