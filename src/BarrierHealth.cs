@@ -52,7 +52,7 @@ public class BarrierHealth : MonoBehaviour {
 	void Update () {
 		foreach(Touch touch in Input.touches)
 		{
-			if(Locater.HitTest(touch.position) && touch.phase==TouchPhase.Began && Initiate)
+			if(Locater!=null && Locater.HitTest(touch.position) && touch.phase==TouchPhase.Began && Initiate)
 			{
 				Player.transform.position=PlayerLocation.transform.position;
 				GameObject.Find("M24_Gun").SendMessage("SelectMainCamera",SendMessageOptions.RequireReceiver);

@@ -15,13 +15,17 @@ public class JoyStick : MonoBehaviour
 	
 	void OnTouchBegan() {
 	
-		Touch2Watch=currTouch;
+		Touch2Watch=Input.GetTouch(currTouch).fingerId;
 	}
 	
 	public void OnTouchMoved () {
 		
-		pitch -= Input.GetTouch (Touch2Watch).deltaPosition.y * Rotatespeed * Time.deltaTime;
-		yaw += Input.GetTouch (Touch2Watch).deltaPosition.x * Rotatespeed * Time.deltaTime;
+		foreach (Touch touch in Input.touches) {
+			if (touch.fingerId == Touch2Watch) {
+				pitch -= touch.deltaPosition.y * Rotatespeed * Time.deltaTime;
+				yaw += touch.deltaPosition.x * Rotatespeed * Time.deltaTime;
+			}
+		}
 		pitch = Mathf.Clamp (pitch, -80, 80);
 		
 		Player.eulerAngles = new Vector3 (pitch , yaw, 0.0f);

@@ -226,6 +226,7 @@ public class PauseMenu : MonoBehaviour {
 				// Resume, Restart or Menu acts only after x drops past -0.5, so the slide-out ends
 				// first.
 				if(Resume){
+					Resume = false;
 					pauseClicked = false;
 					Time.timeScale = 1;
 					Score.GetComponent<ScoreUpdate>().Activate();

@@ -176,6 +176,9 @@ namespace UnityEngine
 			nextTouches = new[] { new Touch { position = position, phase = phase, deltaPosition = delta } };
 		}
 
+		// Several fingers at once, each with its own fingerId.
+		public static void Touches(params Touch[] touches) => nextTouches = touches;
+
 		public static void HoldKey(KeyCode key) => nextKey = key;
 	}
 }

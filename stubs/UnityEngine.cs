@@ -14,6 +14,12 @@ namespace UnityEngine
 		internal bool destroyed;
 		public string name { get; set; }
 
+		// As in Unity, a destroyed object compares equal to null.
+		public static bool operator ==(Object x, Object y) => ReferenceEquals(x?.destroyed == false ? x : null, y?.destroyed == false ? y : null);
+		public static bool operator !=(Object x, Object y) => !(x == y);
+		public override bool Equals(object other) => base.Equals(other);
+		public override int GetHashCode() => base.GetHashCode();
+
 		public static void Destroy(Object obj)
 		{
 			if (obj is GameObject go)
@@ -225,7 +231,9 @@ namespace UnityEngine
 
 		public bool HitTest(Vector3 screenPosition)
 		{
-			return enabled && !destroyed && pixelInset.Contains(screenPosition);
+			if (destroyed)
+				throw new MissingReferenceException("The object of type 'GUITexture' has been destroyed but you are still trying to access it.");
+			return enabled && pixelInset.Contains(screenPosition);
 		}
 	}
 
@@ -314,12 +322,18 @@ namespace UnityEngine
 
 	public class HideInInspector : Attribute { }
 
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string message) : base(message) { }
+	}
+
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public enum KeyCode { Escape, Q, S }
 
 	public struct Touch
 	{
+		public int fingerId;
 		public Vector2 position;
 		public Vector2 deltaPosition;
 		public TouchPhase phase;

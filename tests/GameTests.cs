@@ -236,7 +236,12 @@ public class GameTests
 		{
 			Engine.Boot("SniperMap1");
 			Click("OK");
-			GameObject barrier = GameObject.Find("Barrier1");
+			Frames(1);
+			Click("||");
+			Frames(10);
+			Click("RESUME");
+			Frames(20);
+			GameObject barrier = GameObject.Find("Barrier2");
 			BarrierHealth health = barrier.GetComponent<BarrierHealth>();
 			barrier.SendMessage("AdjustCurrHealth", 50);
 			Assert.Equal(100, health.CurrHealth);
@@ -251,10 +256,14 @@ public class GameTests
 			Frames(2);
 			Assert.True(Shows("MISSION FAILED") && Shows("POINTS :120") && Shows("ZOMBIE KILLED :7"));
 			Assert.Equal(0f, Time.timeScale);
+			Vector2 lost = health.Locater.pixelInset.center, other = Get<BarrierHealth>("Barrier1").Locater.pixelInset.center;
+			Engine.Touches(new Touch { position = lost, phase = TouchPhase.Began }, new Touch { fingerId = 1, position = other, phase = TouchPhase.Began });
+			Assert.DoesNotContain("MissingReferenceException", Log(() => Engine.Frame()));
+			Assert.Equal(0f, GameObject.Find("Player").transform.position.x);
 			Click(button);
 			Frames(5);
 			Assert.Equal(level, Application.loadedLevel);
-			Assert.NotSame(barrier, GameObject.Find("Barrier1"));
+			Assert.NotSame(barrier, GameObject.Find("Barrier2"));
 		}
 	}
 
@@ -274,6 +283,11 @@ public class GameTests
 		Engine.Frame();
 		Assert.Equal(-80f, player.eulerAngles.x);
 		Assert.Equal(10 * stick.Rotatespeed * Engine.FrameTime, player.eulerAngles.y, 3);
+		Engine.Touches(new Touch { position = new Vector2(600, 100), phase = TouchPhase.Began }, new Touch { fingerId = 1, position = new Vector2(100, 100), phase = TouchPhase.Began });
+		Engine.Frame();
+		Engine.Touches(new Touch { fingerId = 1, position = new Vector2(100, 100), phase = TouchPhase.Moved, deltaPosition = new Vector2(10, 0) });
+		Engine.Frame();
+		Assert.Equal(20 * stick.Rotatespeed * Engine.FrameTime, player.eulerAngles.y, 3);
 		Engine.TouchAt(locater, TouchPhase.Began, new Vector2(0, 0));
 		Engine.Frame();
 		Assert.Equal(barrier.PlayerLocation.position, player.position);
