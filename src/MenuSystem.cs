@@ -7,8 +7,8 @@ using System.Collections;
 /// </summary>
 public class MenuSystem : MonoBehaviour {
 	bool OptionClicked;
-	bool CreditClicked;
-	bool Loading;
+	bool QualityClicked;
+	bool SelectingLevel;
 	bool mute;
 	[HideInInspector]
 	public bool UpgradeOn;
@@ -27,7 +27,7 @@ public class MenuSystem : MonoBehaviour {
 	int CurrQuality;
 	public float h_slider;
 	public GameObject levelselecter;
-	bool PlayClicked = true;
+	bool showPlay = true;
 	bool showok;
 	bool showUpgrade = true;
 	bool helpwindow;
@@ -115,17 +115,16 @@ public class MenuSystem : MonoBehaviour {
 		
 		// When UpgradeOn is set the whole menu is hidden and the shop draws instead.
 		if(!UpgradeOn){ //On main menu only
-			if(!Loading){
+			if(!SelectingLevel){
 
 				if(!helpwindow){
 					
-					// OPTION and DONE toggle PlayClicked, showUpgrade and showhelp together; keep
+					// OPTION and DONE toggle showPlay, showUpgrade and showhelp together; keep
 					// them in step or buttons from both screens overlap.
-					if(PlayClicked){  //PLAY btn is being clicked.
+					if(showPlay){  //Only Show before pressing OPTION btn.
 						if(GUI.Button(new Rect(Screen.width/1.2f-Screen.width*0.09f,Screen.height/1.3f-Screen.height*0.1f/2,Screen.width*0.18f,Screen.height*0.12f),"PLAY", buttonStyle)){
-							// Loading here only switches to the level selecter; the scene is
-							// loaded by LoadLevel.
-							Loading = true;
+							// The scene itself is loaded later, by LoadLevel.
+							SelectingLevel = true;
 							GameObject.Find("Chartboost").GetComponent<ChartboostMenu>().showmoreapps = false;
 							audio.PlayOneShot(ButtonClick);
 						}
@@ -134,7 +133,7 @@ public class MenuSystem : MonoBehaviour {
 					if(!OptionClicked){  //OPTION btn is not being clicked.
 						if(GUI.Button(new Rect(Screen.width/1.2f-Screen.width*0.09f,Screen.height/1.15f-Screen.height*0.1f/2,Screen.width*0.18f,Screen.height*0.12f),"OPTION", buttonStyle)){
 							OptionClicked = true;
-							PlayClicked = false;
+							showPlay = false;
 							showUpgrade = false;
 							showhelp = false;
 							GameObject.Find("Chartboost").GetComponent<ChartboostMenu>().showmoreapps = false;
@@ -161,7 +160,7 @@ public class MenuSystem : MonoBehaviour {
 					
 					if(OptionClicked){  //OPTION btn is being clicked.
 						
-						if(!CreditClicked){  //Credit btn is not being clicked.
+						if(!QualityClicked){  //CHANGE QUALITY btn is not being clicked.
 							// The skin stays set for the rest of OnGUI, so every later control in
 							// this frame uses sliderStyle.
 							GUI.skin = sliderStyle;
@@ -173,11 +172,11 @@ public class MenuSystem : MonoBehaviour {
 							}
 							if(GUI.Button (new Rect(Screen.width/2-Screen.width*0.22f/2,Screen.height/1.8f,Screen.width*0.22f,Screen.height*0.12f),"CHANGE QUALITY", buttonStyle)) {
 								audio.PlayOneShot(ButtonClick);
-								CreditClicked = true;
+								QualityClicked = true;
 							}
 							if(GUI.Button (new Rect(Screen.width/1.2f-Screen.width*0.1f/2,Screen.height/1.15f,Screen.width*0.1f,Screen.height*0.1f),"DONE", buttonStyle)) {
 								OptionClicked = false;
-								PlayClicked = true;
+								showPlay = true;
 								showUpgrade = true;
 								showhelp = true;
 								GameObject.Find("Chartboost").GetComponent<ChartboostMenu>().showmoreapps = true;
@@ -186,8 +185,7 @@ public class MenuSystem : MonoBehaviour {
 
 						}
 						
-						// The CreditClicked flag drives the quality page, not credits.
-						if(CreditClicked){  //Credit btn is being clicked
+						if(QualityClicked){  //CHANGE QUALITY btn is being clicked
 							GUI.Label(new Rect(Screen.width/2-Screen.width*0.25f/2,Screen.height/2-Screen.height*0.75f/2,Screen.width*0.25f,Screen.height*0.15f), "QUALITY SETTING", labelStyle);
 							if(GUI.Button(new Rect(Screen.width/2-Screen.width*0.2f/2,Screen.height*0.3f,Screen.width*0.2f,Screen.height*0.1f),"LOW", buttonStyle)){
 								PlayerPrefs.SetInt("Quality",-1);
@@ -208,7 +206,7 @@ public class MenuSystem : MonoBehaviour {
 							// highlight again.
 							hover_back.SetActive(true);
 							if(GUI.Button (new Rect(Screen.width/1.2f-Screen.width*0.1f/2,Screen.height/1.15f,Screen.width*0.1f,Screen.height*0.1f),"DONE", buttonStyle)) {
-								CreditClicked = false;
+								QualityClicked = false;
 								hover_back.SetActive(false);
 								audio.PlayOneShot(ButtonClick);
 							}
@@ -224,7 +222,7 @@ public class MenuSystem : MonoBehaviour {
 					audio.PlayOneShot(ButtonClick);
 				}
 			}
-			else{ // Loading On
+			else{ // Level selecter on
 				
 				//********************** Level Names : SniperMap# As in the Hierarchy File 
 				levelselecter.SetActive(true);
@@ -232,7 +230,7 @@ public class MenuSystem : MonoBehaviour {
 				
 				if(showbutton){
 					if(GUI.Button (new Rect(Screen.width/1.2f-Screen.width*0.1f/2,Screen.height/1.15f,Screen.width*0.1f,Screen.height*0.1f),"BACK", buttonStyle)) {
-						Loading = false;
+						SelectingLevel = false;
 						levelselecter.SetActive(false);
 						audio.PlayOneShot(ButtonClick);
 					}
