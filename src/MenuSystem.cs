@@ -96,11 +96,9 @@ public class MenuSystem : MonoBehaviour {
 		
 		// While the shop is open this sets Initiate on every physics step, not just once.
 		if(UpgradeOn){
-			GameObject obj = GameObject.Find("UpgradeSystem");
-			obj.GetComponent<UpgradeWeapon>().Initiate = true;
+			GameObject.Find("UpgradeSystem").GetComponent<UpgradeWeapon>().Initiate = true;
 			if(Application.loadedLevel == 0){
-				GameObject Obj = GameObject.Find("InAppManager");
-				Obj.GetComponent<InAppManager>().coinsstorebutton = true;
+				GameObject.Find("InAppManager").GetComponent<InAppManager>().coinsstorebutton = true;
 			}
 		}
 		
