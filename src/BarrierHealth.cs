@@ -101,7 +101,7 @@ public class BarrierHealth : MonoBehaviour {
 		if(!GameOver)
 		{
 			if(Initiate)
-			GUI.Box(new Rect(Screen.width*x,Screen.height*y,magnitude*((Screen.width/7)*((float)CurrHealth/(float)MaxHealth)),15),string.Empty,HealthStyle);
+			GUI.Box(new Rect(Screen.width*x,Screen.height*y,magnitude*((Screen.width/7)*((float)CurrHealth/MaxHealth)),15),string.Empty,HealthStyle);
 		
 		
 		if(StartBlinking && Time.time%0.5f<(0.25f))
